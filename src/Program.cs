@@ -124,7 +124,7 @@ namespace PublicApiDumper
                 }
             }
 
-            Console.Write(CsvApiOutput(apis));
+            Console.Write(args.Contains("--text") ? TextApiOutput(apis) : CsvApiOutput(apis));
         }
 
         static string TextApiOutput(List<ApiData> apis)

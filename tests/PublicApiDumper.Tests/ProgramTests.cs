@@ -40,5 +40,22 @@ namespace PublicApiDumper.Tests
                 "Zoo,Zoo.Animal/Cub,\"System.Void Zoo.Animal/Cub::Play()\"\n",
                 Run());
         }
+
+        [Fact]
+        public void WritesMethodFullNamesWithText()
+        {
+            Assert.Equal(
+                "System.Void Alpha.Gamma::.ctor()\n" +
+                "System.Void Alpha.Gamma::Run()\n" +
+                "System.Void Alpha.betaRay::.ctor()\n" +
+                "System.Void Alpha.betaRay::Run()\n" +
+                "System.Void Zoo.Animal::.ctor()\n" +
+                "System.Void Zoo.Animal::Breathe()\n" +
+                "System.Void Zoo.Animal::Eat(System.Int32,System.String)\n" +
+                "System.Void Zoo.Animal::Sleep()\n" +
+                "System.Void Zoo.Animal/Cub::.ctor()\n" +
+                "System.Void Zoo.Animal/Cub::Play()\n",
+                Run("--text"));
+        }
     }
 }
